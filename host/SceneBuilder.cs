@@ -126,9 +126,13 @@ public static class cHostScenes
         }
         w.mPlayerCreationModule = pc.gameObject.AddComponent<cGUIModule_PlayerCreation>();
 
-        Transform gog = child(t, "gogWidget", 0, -800, 300, 40);
-        text(gog, "text", "", 0, 0);
-        w.mGoGWidget = gog.gameObject.AddComponent<cGUIModule_GOGGalaxy>();
+        // The GOG widget is only in the PC build's scene
+        if (cUtil.isPC())
+        {
+            Transform gog = child(t, "gogWidget", 0, -800, 300, 40);
+            text(gog, "text", "", 0, 0);
+            w.mGoGWidget = gog.gameObject.AddComponent<cGUIModule_GOGGalaxy>();
+        }
     }
 
     //Scene Game

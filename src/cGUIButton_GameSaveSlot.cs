@@ -37,9 +37,14 @@ public class cGUIButton_GameSaveSlot : cGUIButton
         if (entityIn != null && entityIn.mPlayerData != null) p = entityIn.mPlayerData;
         else if (saveDataIn != null) p = saveDataIn.mPlayerData;
 
-        if (!isValidIn || p == null)
+        if (!isValidIn)
         {
             setText("Empty");
+            return;
+        }
+        if (p == null)
+        {
+            setText("Damaged Save");
             return;
         }
         setText(p.mName + "\nLevel " + p.mLevel);

@@ -88,7 +88,7 @@ public class cGameSaveDataTQ : cGameSaveData
     }
 
     /// <summary>
-    /// A missing file leaves the slot empty; false when the file is broken.
+    /// A missing file leaves the slot empty; false when the file is broken, the slot then stays taken.
     /// </summary>
     public bool load()
     {
@@ -110,6 +110,7 @@ public class cGameSaveDataTQ : cGameSaveData
         {
             cUtil.log("Load game save " + mIndexInContainer_ + " failed! Exception: " + e.Message);
             reset();
+            mIsValid = true;
             return false;
         }
     }

@@ -62,12 +62,11 @@ public class cGameSaveManager
 
     public static bool request_LoadAllHeaders()
     {
-        bool allLoaded = true;
         for (int i = 0; i < mGameSaveData.Length; i++)
         {
-            if (!mGameSaveData[i].load()) allLoaded = false;
+            // A broken file keeps its slot taken; only loading that save fails
+            mGameSaveData[i].load();
         }
-        if (!allLoaded) return false;
 
         // The slot list shows what was read
         cWindow_MainMenu_GameSaveSlots w = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;

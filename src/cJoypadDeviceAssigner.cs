@@ -92,8 +92,11 @@ public static class cJoypadDeviceAssigner
 
     static void joypad_NotifyPluggedIn(cJoypadDevice jd)
     {
-        // On console a pad plugged in goes to the main player when it has none.
+        // On console a pad plugged in goes to the main player when it has none; on press start the
+        // pad's press chooses the main player instead.
         if (!cUtil.isConsole()) return;
+        cWindow_MainMenu_GameSaveSlots mainMenu = cWindow_MainMenu_GameSaveSlots.mSpecificClassInstance;
+        if (mainMenu != null && mainMenu.mCurrentState == cWindow_MainMenu_GameSaveSlots.STATE_PRESS_START) return;
         cPlayer p = cPlayer.getMainPlayer();
         if (p != null && p.mInputManager_Mem.mJoypadWrapper.mJoypadDevice == null)
         {

@@ -62,6 +62,8 @@ public class cMain : MonoBehaviour
         if (mMainMenu == null)
         {
             cWindow_MainMenu_GameSaveSlots.reviewBeg_Request();
+            // The lowered review counter is kept for the next session
+            cConfigManager.saveConfig();
         }
     }
 

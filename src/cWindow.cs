@@ -147,23 +147,25 @@ public class cWindow : MonoBehaviour
     }
 
     /// <summary>
-    /// Puts the box beside targetIn (left of it when the hovered window asks for that), vertically
-    /// centred on it, then keeps it on screen. The box hangs from its top edge; yOffsetIn is the
-    /// height needed below that edge and yExtraIn the height needed above it.
+    /// Puts the box beside targetIn, clear of the hovered window's button there (left of it when the
+    /// window asks for that), vertically centred on it, then keeps it on screen. The box hangs from
+    /// its top edge; yOffsetIn is the height needed below that edge and yExtraIn the height above it.
     /// </summary>
     public void windowPosition_MoveTo_EnsureBetween_LeftAndRight(Vector2 targetIn, cWindow hoverWindowIn, bool flipWhenOffscreenIn, float yExtraIn, float yOffsetIn)
     {
         rectTransform_Ensure();
+        cGUIButton hoverButton = (hoverWindowIn != null) ? hoverWindowIn.getButtonAt(targetIn) : null;
         float halfW = cUtil.windowOrButtonPositionToScreen(getHalfW());
+        float offsetX = cUtil.windowOrButtonPositionToScreen(getHalfW() + ((hoverButton != null) ? hoverButton.mPixelSize.x * 0.5f : 0f));
         float h = cUtil.windowOrButtonPositionToScreen(getH());
         float below = cUtil.windowOrButtonPositionToScreen(yOffsetIn);
         float above = cUtil.windowOrButtonPositionToScreen(yExtraIn);
 
         bool toTheLeft = (hoverWindowIn != null && hoverWindowIn.mSmartBox_ShouldBeToTheLeft);
-        float x = targetIn.x + (toTheLeft ? -halfW : halfW);
+        float x = targetIn.x + (toTheLeft ? -offsetX : offsetX);
         if (flipWhenOffscreenIn && (x - halfW < 0f || x + halfW > Screen.width))
         {
-            x = targetIn.x + (toTheLeft ? halfW : -halfW);
+            x = targetIn.x + (toTheLeft ? offsetX : -offsetX);
         }
         x = Mathf.Min(Mathf.Max(x, halfW), Screen.width - halfW);
 

@@ -32,6 +32,14 @@ public class cWindow_Equipment : cWindow
 
         joypad_CreateExtension(0);
         cWindow_Inventory.invSlots_SetupJoypadColumn(mInvSlots, null);
+
+        //Left goes back to the inventory, whose slots go right to here.
+        cWindow_Inventory inventory = mLinkedPlayer.mPlayerWindow.mWindow_Inventory;
+        if (inventory != null)
+        {
+            inventory.fullyInit();
+            for (int i = 0; i < mInvSlots.Length; i++) { mInvSlots[i].mExtension_Joypad.setL(inventory.mInvSlots); }
+        }
     }
 
     public void sync()
