@@ -64,13 +64,13 @@ public class cInputManager
         if (cGUIManager.mWindowContainer_AreAnyCriticalWindowsOpen) return;
 
         cPlayerWindow pw = mPlayer.mPlayerWindow;
-        if (Input.GetKeyDown(KeyCode.I)) pw.toggle_Inventory();
-        else if (Input.GetKeyDown(KeyCode.C)) pw.toggle_Crafting();
-        else if (Input.GetKeyDown(KeyCode.J)) pw.toggle_Journal(cWindow_Journal.CONTEXT_ENTITY_HUNTING);
-        else if (Input.GetKeyDown(KeyCode.F)) pw.toggle_Journal(cWindow_Journal.CONTEXT_FISHING);
-        else if (Input.GetKeyDown(KeyCode.K)) pw.toggle_Journal(cWindow_Journal.CONTEXT_ITEMCOLLECTING);
-        else if (Input.GetKeyDown(KeyCode.G)) pw.toggle_Journal(cWindow_Journal.CONTEXT_ACHIEVEMENTS);
-        else if (Input.GetKeyDown(KeyCode.O)) pw.toggle_Options();
+        if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("Inventory", KeyCode.I))) pw.toggle_Inventory();
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("Crafting", KeyCode.C))) pw.toggle_Crafting();
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("JournalHunting", KeyCode.J))) pw.toggle_Journal(cWindow_Journal.CONTEXT_ENTITY_HUNTING);
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("JournalFishing", KeyCode.F))) pw.toggle_Journal(cWindow_Journal.CONTEXT_FISHING);
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("JournalItems", KeyCode.K))) pw.toggle_Journal(cWindow_Journal.CONTEXT_ITEMCOLLECTING);
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("JournalGoals", KeyCode.G))) pw.toggle_Journal(cWindow_Journal.CONTEXT_ACHIEVEMENTS);
+        else if (Input.GetKeyDown(cWindow_KeyboardRemap.getKey("Options", KeyCode.O))) pw.toggle_Options();
     }
 
     static bool isAnyJoypadButtonDown()

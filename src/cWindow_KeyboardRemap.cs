@@ -49,6 +49,15 @@ public class cWindow_KeyboardRemap : cWindow
         return Application.persistentDataPath + "/keyboardMapping.txt";
     }
 
+    /// <summary>
+    /// The key the user mapped to the action, else the default key.
+    /// </summary>
+    public static KeyCode getKey(string actionIn, KeyCode defaultIn)
+    {
+        KeyCode k;
+        return mKeyMapping.TryGetValue(actionIn, out k) ? k : defaultIn;
+    }
+
     public bool loadRemap()
     {
         // Tried once a run

@@ -266,7 +266,7 @@ namespace UnityEngine.SceneManagement
         public static Action<string> sceneBuilder;
         internal static string mPendingSceneName;
 
-        //Like Unity, the load happens at the end of the frame
+        //Like Unity, the scene is loaded at the start of the next frame
         public static void LoadScene(string sceneName) { mPendingSceneName = sceneName; }
     }
 }

@@ -343,22 +343,6 @@ namespace UnityEngine
 
         public static void runFrame()
         {
-            foreach (Component c in mComponents.ToArray())
-            {
-                if (c.mHasAwoken && !c.mHasStarted && isRunning(c))
-                {
-                    c.mHasStarted = true;
-                    callMessage(c, "Start");
-                }
-            }
-            foreach (Component c in mComponents.ToArray())
-            {
-                if (c.mHasStarted && isRunning(c))
-                {
-                    callMessage(c, "Update");
-                }
-            }
-
             string sceneName = SceneManager.mPendingSceneName;
             if (sceneName != null)
             {
@@ -373,6 +357,22 @@ namespace UnityEngine
                 beginSceneLoad();
                 SceneManager.sceneBuilder?.Invoke(sceneName);
                 endSceneLoad();
+            }
+
+            foreach (Component c in mComponents.ToArray())
+            {
+                if (c.mHasAwoken && !c.mHasStarted && isRunning(c))
+                {
+                    c.mHasStarted = true;
+                    callMessage(c, "Start");
+                }
+            }
+            foreach (Component c in mComponents.ToArray())
+            {
+                if (c.mHasStarted && isRunning(c))
+                {
+                    callMessage(c, "Update");
+                }
             }
         }
 
