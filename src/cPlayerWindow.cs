@@ -45,10 +45,12 @@ public class cPlayerWindow
 
     /// <summary>
     /// A window of this player closed. Closing crafting also closes the journal choosing a recipe
-    /// for it.
+    /// for it; inventory and equipment open together, so closing one closes the other.
     /// </summary>
     public void closeNotify(cWindow windowIn)
     {
+        if (windowIn == mWindow_Inventory && mWindow_Equipment != null) mWindow_Equipment.setActive(false, true);
+        if (windowIn == mWindow_Equipment && mWindow_Inventory != null) mWindow_Inventory.setActive(false, true);
         if (windowIn == mWindow_Crafting && mWindow_Journal != null && mWindow_Journal.mIsActive &&
             mWindow_Journal.mContext == cWindow_Journal.CONTEXT_CRAFT_CHOOSINGRECIPE)
         {

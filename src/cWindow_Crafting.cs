@@ -93,10 +93,4 @@ public class cWindow_Crafting : cWindow
         }
         return false;
     }
-
-    public override void button_HandleCancelOrBackRequest(cClickInfo clickInfoIn)
-    {
-        setActive(false, true);
-        sfx_PlayGenericBack();
-    }
 }

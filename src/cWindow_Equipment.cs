@@ -76,15 +76,4 @@ public class cWindow_Equipment : cWindow
     {
         return (mInvSlots != null && mInvSlots.Length > 0) ? mInvSlots[0] : null;
     }
-
-    /// <summary>
-    /// Inventory and equipment open together, so back closes both.
-    /// </summary>
-    public override void button_HandleCancelOrBackRequest(cClickInfo clickInfoIn)
-    {
-        setActive(false, true);
-        cWindow inventory = (mLinkedPlayer != null && mLinkedPlayer.mPlayerWindow != null) ? mLinkedPlayer.mPlayerWindow.mWindow_Inventory : null;
-        if (inventory != null && inventory.mIsActive) { inventory.setActive(false, true); }
-        sfx_PlayGenericBack();
-    }
 }

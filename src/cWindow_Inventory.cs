@@ -95,8 +95,14 @@ public class cWindow_Inventory : cWindow
     /// </summary>
     public static void syncAll()
     {
-        foreach (cWindow_Inventory w in FindObjectsOfType<cWindow_Inventory>()) { w.sync(); }
-        foreach (cWindow_Equipment w in FindObjectsOfType<cWindow_Equipment>()) { w.sync(); }
+        if (cPlayer.mStaticContainer == null) { return; }
+        foreach (cPlayer p in cPlayer.mStaticContainer)
+        {
+            cPlayerWindow pw = p.mPlayerWindow;
+            if (pw == null) { continue; }
+            if (pw.mWindow_Inventory != null) { pw.mWindow_Inventory.sync(); }
+            if (pw.mWindow_Equipment != null) { pw.mWindow_Equipment.sync(); }
+        }
     }
 
     public void sync()
@@ -132,16 +138,5 @@ public class cWindow_Inventory : cWindow
     public override cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false)
     {
         return (mInvSlots != null && mInvSlots.Length > 0) ? mInvSlots[0] : null;
-    }
-
-    /// <summary>
-    /// Inventory and equipment open together, so back closes both.
-    /// </summary>
-    public override void button_HandleCancelOrBackRequest(cClickInfo clickInfoIn)
-    {
-        setActive(false, true);
-        cWindow equipment = (mLinkedPlayer != null && mLinkedPlayer.mPlayerWindow != null) ? mLinkedPlayer.mPlayerWindow.mWindow_Equipment : null;
-        if (equipment != null && equipment.mIsActive) { equipment.setActive(false, true); }
-        sfx_PlayGenericBack();
     }
 }
