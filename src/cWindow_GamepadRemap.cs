@@ -485,21 +485,16 @@ public class cWindow_GamepadRemap : cWindow
 		}
 		else
 		{
-			// Any other name has every digit replaced by the first character of the one-based pad
-			// number. With mJoypadIndexID 0 and a name of "Joy2Axis3", both digits become '1',
-			// giving "Joy1Axis1". An index of 9 or more keeps only the leading digit, so index 11
-			// writes '1'.
+			// Any other name has its first digit, the pad number, replaced by the first character
+			// of the one-based pad number; the axis digits after it stay. With mJoypadIndexID 0
+			// and a name of "Joy2Axis3", this gives "Joy1Axis3". An index of 9 or more keeps only
+			// the leading digit, so index 11 writes '1'.
 			char constructedChar_ = (jd.mJoypadIndexID + 1).ToString()[0];
-			nameIn = nameIn.Replace('1', constructedChar_);
-			nameIn = nameIn.Replace('2', constructedChar_);
-			nameIn = nameIn.Replace('3', constructedChar_);
-			nameIn = nameIn.Replace('4', constructedChar_);
-			nameIn = nameIn.Replace('5', constructedChar_);
-			nameIn = nameIn.Replace('6', constructedChar_);
-			nameIn = nameIn.Replace('7', constructedChar_);
-			nameIn = nameIn.Replace('8', constructedChar_);
-			nameIn = nameIn.Replace('9', constructedChar_);
-			nameIn = nameIn.Replace('0', constructedChar_);
+			int padDigitIndex_ = nameIn.IndexOfAny("0123456789".ToCharArray());
+			if (padDigitIndex_ >= 0)
+			{
+				nameIn = nameIn.Substring(0, padDigitIndex_) + constructedChar_ + nameIn.Substring(padDigitIndex_ + 1);
+			}
 		}
 		return nameIn;
 	}

@@ -35,8 +35,8 @@ public class cWindow_SmartBoxModular_Comparison : cWindow_SmartBoxModular
         else
         {
             // Centre-to-centre distance so the two boxes touch edge to edge, e.g. half widths 100
-            // and 80 give an offset of 180.
-            float xOffset = mainWindowIn.getHalfW() + getHalfW();
+            // and 80 give an offset of 180, converted to screen units like the height above.
+            float xOffset = cUtil.windowOrButtonPositionToScreen(mainWindowIn.getHalfW() + getHalfW());
             if (mainWindowIn.mCurrentHoverOnWindow != null && mainWindowIn.mCurrentHoverOnWindow.mSmartBox_ShouldBeToTheLeft)
             {
                 xOffset *= -1;

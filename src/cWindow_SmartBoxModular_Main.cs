@@ -114,7 +114,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
             Vector2 temp = mTargetPosition;
             // The window is anchored at its top, so screen height minus its height places it at
             // the bottom of the screen.
-            temp.y = Screen.height - getH();
+            temp.y = Screen.height - cUtil.windowOrButtonPositionToScreen(getH());
             windowPosition_MoveTo_EnsureBetween_LeftAndRight(temp, mCurrentHoverOnWindow, true, levelUpWindowYVal, smartBoxMainYOffset);
         }
         else

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 public class GamepadRemapTests
@@ -131,5 +132,13 @@ public class GamepadRemapTests
             Assert.Equal("v2 | " + p1 + " | " + (version == 1 ? EMPTY18 : "0 1 " + p1.Substring(4)), readMapping(dir));
             Assert.Contains("Create Character", show);
         }
+    }
+
+    //Unit level: the host names only core axes, so a name without that prefix comes from a mapping file.
+    [Fact]
+    public void replaceJoypadIndex_NameWithoutCorePrefix_KeepsAxisNumber()
+    {
+        cWindow_GamepadRemap remap = new GameObject("gamepadRemap").AddComponent<cWindow_GamepadRemap>();
+        Assert.Equal("Joy2Axis3", remap.detection_Apply_ReplaceJoypadIndex("Joy1Axis3", new cJoypadDevice(1)));
     }
 }
