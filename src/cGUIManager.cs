@@ -86,7 +86,7 @@ public static class cGUIManager
     }
 
     /// <summary>
-    /// The top open window of type 1 or 2 for the player, smart boxes excepted; null when none.
+    /// The top open non-critical or critical window for the player, smart boxes excepted; null when none.
     /// </summary>
     public static cWindow getTopWindow(cPlayer playerIn)
     {
@@ -166,7 +166,7 @@ public static class cGUIManager
     }
 
     /// <summary>
-    /// Back goes to the top open window of type 1 or 2, else to the main menu while it is active.
+    /// Back goes to the top open non-critical or critical window, else to the main menu while it is active.
     /// </summary>
     public static bool handleBack(cPlayer playerIn)
     {

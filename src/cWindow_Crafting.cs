@@ -14,7 +14,7 @@ public class cWindow_Crafting : cWindow
     void Awake()
     {
         mOriginalLocalScale = this.transform.localScale;
-        mWindowType = 1;
+        mWindowType = WINDOWTYPE_NONCRITICAL;
     }
 
     void Start()

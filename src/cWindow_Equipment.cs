@@ -10,7 +10,7 @@ public class cWindow_Equipment : cWindow
     void Awake()
     {
         mOriginalLocalScale = this.transform.localScale;
-        mWindowType = 1;
+        mWindowType = WINDOWTYPE_NONCRITICAL;
     }
 
     void Start()

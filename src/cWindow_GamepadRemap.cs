@@ -92,7 +92,7 @@ public class cWindow_GamepadRemap : cWindow
 	{
 		mOriginalLocalScale = transform.localScale;
 		mSpecificClassInstance = this;
-		mWindowType = 2;
+		mWindowType = WINDOWTYPE_CRITICAL;
 	}
 
 	private void Start()

@@ -11,7 +11,7 @@ public class cWindow_Inventory : cWindow
     void Awake()
     {
         mOriginalLocalScale = this.transform.localScale;
-        mWindowType = 1;
+        mWindowType = WINDOWTYPE_NONCRITICAL;
         mSmartBox_ShouldBeToTheLeft = false;
     }
 

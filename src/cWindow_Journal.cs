@@ -258,7 +258,7 @@ public class cWindow_Journal : cWindow
 
     public Image mKeySprite_PageL, mKeySprite_PageR;
     // Use this for initialization
-    void Awake() { mOriginalLocalScale = this.transform.localScale; mWindowType = 1; }
+    void Awake() { mOriginalLocalScale = this.transform.localScale; mWindowType = WINDOWTYPE_NONCRITICAL; }
 
     void Start()
     {

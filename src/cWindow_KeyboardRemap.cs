@@ -18,7 +18,7 @@ public class cWindow_KeyboardRemap : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = WINDOWTYPE_CRITICAL;
     }
 
     void Start()

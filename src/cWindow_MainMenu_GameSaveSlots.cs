@@ -62,7 +62,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     // clears it only if it still points here.
     mSpecificClassInstance = this;
 
-    mWindowType = 0;
+    mWindowType = WINDOWTYPE_NORMAL;
 
     // Make sure the debug overlay is deactivated by default, since this is a menu screen
     if (mText_DebugString != null) mText_DebugString.gameObject.SetActive(false);

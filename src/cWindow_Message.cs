@@ -22,7 +22,7 @@ public class cWindow_Message : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = WINDOWTYPE_CRITICAL;
     }
 
     void Start()

@@ -14,7 +14,7 @@ public class cWindow_Options : cWindow
     {
         mOriginalLocalScale = transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 1;
+        mWindowType = WINDOWTYPE_NONCRITICAL;
     }
 
     void Start()

@@ -35,7 +35,7 @@ public abstract class cWindow_SmartBoxModular : cWindow
     public void Awake()
     {
         mOriginalLocalScale = this.transform.localScale;
-        mWindowType = 0;
+        mWindowType = WINDOWTYPE_NORMAL;
         mRectTransform = (RectTransform)this.transform;
 
         Transform t = transform.Find("title");

@@ -12,7 +12,7 @@ public class cWindow_SpeedRunWindow : cWindow
     private void Awake()
     {
         mOriginalLocalScale = this.transform.localScale;
-        mWindowType = 0;
+        mWindowType = WINDOWTYPE_NORMAL;
     }
 
     // Start is called before the first frame update

@@ -27,7 +27,7 @@ public class cWindow_SuperMessage : cWindow //This window doesn't block smart bo
     {
         mOriginalLocalScale = this.transform.localScale;
         mSpecificClassInstance = this;
-        mWindowType = 2;
+        mWindowType = WINDOWTYPE_CRITICAL;
     }
 
     // Start is called before the first frame update
