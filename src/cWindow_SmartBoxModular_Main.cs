@@ -103,10 +103,10 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
         // even when the first null checks fail.
         if (mLinkedPlayer != null && mButton_Backdrop != null && (mLinkedPlayer.mPlayerWindow.mWindow_Drop != null && 
         mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.mGUINav_CurrentWindow == mLinkedPlayer.mPlayerWindow.mWindow_Drop) ||
-        (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 3 &&
+        (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.INPUTMETHOD_JOYPAD &&
         mLinkedPlayer.mDragAndDropManager != null && 
         mLinkedPlayer.mDragAndDropManager.isDraggingFromInventory()) ||
-        (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 3 &&
+        (cUtil.isConsole() && mLinkedPlayer != null && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.INPUTMETHOD_JOYPAD &&
         mLinkedPlayer.mDragAndDropManager != null && mLinkedPlayer.mPlayerWindow.mWindow_Hotbar != null &&
         mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.isHoldingHotbarL1ORR1()))
         {
@@ -224,9 +224,9 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
         }
         if (mLinkedPlayer != null)
         {
-            // On mobile with input method 2 the hover target set from touch is kept rather than
+            // On mobile with touch input the hover target set from touch is kept rather than
             // recomputed. The box hides once that button or its window goes inactive.
-            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 2)
+            if (cUtil.isMobile() && mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.INPUTMETHOD_TOUCH)
             {
                 updateHovering_();
                 if (mCurrentHoverOnButton == null || !mCurrentHoverOnButton.isActive() ||
@@ -243,7 +243,7 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
             // a failed lookup.
             mCurrentHoverOnWindow = null;
             mCurrentHoverOnButton = null;
-            if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == 3)
+            if (mLinkedPlayer.mInputManager_Mem.mMostRecentlyUsedInputMethod == cInputManager.INPUTMETHOD_JOYPAD)
             {
                 // Holding a hotbar bind trigger hides the tooltip.
                 if (mLinkedPlayer.mInputManager_Mem.mJoypadWrapper.mHotbar_IsHoldingBindButton_L2 ||
@@ -296,9 +296,9 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
                         // The sell price is shown only while the shop or shop confirm window is
                         // open for the hovering window's player. A null controlling entity passes
                         // null player data.
-                        int descreaseVal = (int)cGameChanger.shop_GetSellPrice(mLinkedPlayer.mCurrentlyControllingEntity != null ? mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData : null, temp.mLinkedItem.mItemData, 1, mCurrentHoverOnWindow.mLinkedPlayer.mPlayerWindow.getShopSourceCharacter());
+                        int sellPrice = (int)cGameChanger.shop_GetSellPrice(mLinkedPlayer.mCurrentlyControllingEntity != null ? mLinkedPlayer.mCurrentlyControllingEntity.mPlayerData : null, temp.mLinkedItem.mItemData, 1, mCurrentHoverOnWindow.mLinkedPlayer.mPlayerWindow.getShopSourceCharacter());
 
-                        setFromItem(mCurrentHoverOnWindow, temp.mLinkedItem, null, true, false, false, false, cLanguage.GUI_SHOP_SELLPRICE_SMARTBOX(descreaseVal), false, false);
+                        setFromItem(mCurrentHoverOnWindow, temp.mLinkedItem, null, true, false, false, false, cLanguage.GUI_SHOP_SELLPRICE_SMARTBOX(sellPrice), false, false);
                     }
                     else
                     {
@@ -394,11 +394,11 @@ public class cWindow_SmartBoxModular_Main : cWindow_SmartBoxModular
                 {
                     cGUIButton_InvSlot temp = (cGUIButton_InvSlot)mCurrentHoverOnButton;
 
-                    cWindow_Crafting smartBoxWIndow = (mCurrentHoverOnWindow as cWindow_Crafting);
-                    if (System.Object.ReferenceEquals(temp, smartBoxWIndow.mInvSlot_Result) &&
-                        smartBoxWIndow.mRecipeResolvedCurrent != null && smartBoxWIndow.mRecipeResolvedCurrent.mShowRecipeNameInResultItemSmartBox)
+                    cWindow_Crafting craftingWindow = (mCurrentHoverOnWindow as cWindow_Crafting);
+                    if (System.Object.ReferenceEquals(temp, craftingWindow.mInvSlot_Result) &&
+                        craftingWindow.mRecipeResolvedCurrent != null && craftingWindow.mRecipeResolvedCurrent.mShowRecipeNameInResultItemSmartBox)
                     {
-                        setFromItem(mCurrentHoverOnWindow, null, temp.mLinkedItemData, false, false, false, false, smartBoxWIndow.mRecipeResolvedCurrent.getName_ForJournal(), false, false);
+                        setFromItem(mCurrentHoverOnWindow, null, temp.mLinkedItemData, false, false, false, false, craftingWindow.mRecipeResolvedCurrent.getName_ForJournal(), false, false);
                     }
                     else
                     {
