@@ -312,8 +312,8 @@ public class cWindow_GamepadRemap : cWindow
 		if (mIgnoreAllUntilAxisCleared)
 		{
 			string axisNameTemp;
-			bool boolTemp = false;
-			if (cInputManagerButton.getAxis_ForDetection(out axisNameTemp, out boolTemp, true) == false)
+			bool axisIsPositiveTemp = false;
+			if (cInputManagerButton.getAxis_ForDetection(out axisNameTemp, out axisIsPositiveTemp, true) == false)
 			{
 				mIgnoreAllUntilAxisCleared = false;
 			}
@@ -327,11 +327,11 @@ public class cWindow_GamepadRemap : cWindow
 		// Handling the button on the joypad.
 		if (pcToApplyTo.mGamepadButtonData[mCurrentlyAssigningIndex].mOnlyAllowAxis == false)
 		{
-			int debugKeyIndex;
-			if (cInputManagerButton.getHardcodedJoypadBools_ForDetection(joypadIndexIn, out debugKeyIndex))
+			int keyIndex;
+			if (cInputManagerButton.getHardcodedJoypadBools_ForDetection(joypadIndexIn, out keyIndex))
 			{
-				cUtil.log("Key assigned! Index=" + debugKeyIndex);
-				pcToApplyTo.mGamepadButtonData[mCurrentlyAssigningIndex].setAsKeyCodeIndex(debugKeyIndex);
+				cUtil.log("Key assigned! Index=" + keyIndex);
+				pcToApplyTo.mGamepadButtonData[mCurrentlyAssigningIndex].setAsKeyCodeIndex(keyIndex);
 				hasAssigned = true;
 			}
 		}
@@ -397,18 +397,18 @@ public class cWindow_GamepadRemap : cWindow
 				detection_Apply_Sub(jd, jd.mButton_R2_, pcToApplyTo.mHighlight_R2_GRS);
 				detection_Apply_Sub(jd, jd.mButton_Start, pcToApplyTo.mHighlight_Start_GRS);
 				detection_Apply_Sub(jd, jd.mButton_Select, pcToApplyTo.mHighlight_Select_GRS);
-				detection_Apply_Sub(jd, jd.mButton_DPad_U, pcToApplyTo.mHighlight_DPadU_GRS, 2, 3);
-				detection_Apply_Sub(jd, jd.mButton_DPad_D, pcToApplyTo.mHighlight_DPadD_GRS, 2, 3);
-				detection_Apply_Sub(jd, jd.mButton_DPad_L, pcToApplyTo.mHighlight_DPadL_GRS, 2, 3);
-				detection_Apply_Sub(jd, jd.mButton_DPad_R, pcToApplyTo.mHighlight_DPadR_GRS, 2, 3);
+				detection_Apply_Sub(jd, jd.mButton_DPad_U, pcToApplyTo.mHighlight_DPadU_GRS, cInputManagerButton.UPDATETYPE_DPAD_POSITIVE, cInputManagerButton.UPDATETYPE_DPAD_NEGATIVE);
+				detection_Apply_Sub(jd, jd.mButton_DPad_D, pcToApplyTo.mHighlight_DPadD_GRS, cInputManagerButton.UPDATETYPE_DPAD_POSITIVE, cInputManagerButton.UPDATETYPE_DPAD_NEGATIVE);
+				detection_Apply_Sub(jd, jd.mButton_DPad_L, pcToApplyTo.mHighlight_DPadL_GRS, cInputManagerButton.UPDATETYPE_DPAD_POSITIVE, cInputManagerButton.UPDATETYPE_DPAD_NEGATIVE);
+				detection_Apply_Sub(jd, jd.mButton_DPad_R, pcToApplyTo.mHighlight_DPadR_GRS, cInputManagerButton.UPDATETYPE_DPAD_POSITIVE, cInputManagerButton.UPDATETYPE_DPAD_NEGATIVE);
 				// The left stick's vertical and horizontal entries each feed two GUI navigation
 				// buttons. The paired overrides are swapped between the two directions of each
 				// axis, so one direction takes the positive-side type and the other the
 				// negative-side type.
-				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_U, pcToApplyTo.mHighlight_StickL_V_GRS, 4, 5);
-				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_D, pcToApplyTo.mHighlight_StickL_V_GRS, 5, 4);
-				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_L, pcToApplyTo.mHighlight_StickL_H_GRS, 5, 4);
-				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_R, pcToApplyTo.mHighlight_StickL_H_GRS, 4, 5);
+				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_U, pcToApplyTo.mHighlight_StickL_V_GRS, cInputManagerButton.UPDATETYPE_STICK_POSITIVE, cInputManagerButton.UPDATETYPE_STICK_NEGATIVE);
+				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_D, pcToApplyTo.mHighlight_StickL_V_GRS, cInputManagerButton.UPDATETYPE_STICK_NEGATIVE, cInputManagerButton.UPDATETYPE_STICK_POSITIVE);
+				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_L, pcToApplyTo.mHighlight_StickL_H_GRS, cInputManagerButton.UPDATETYPE_STICK_NEGATIVE, cInputManagerButton.UPDATETYPE_STICK_POSITIVE);
+				detection_Apply_Sub(jd, jd.mButton_Analog_GUINAV_R, pcToApplyTo.mHighlight_StickL_H_GRS, cInputManagerButton.UPDATETYPE_STICK_POSITIVE, cInputManagerButton.UPDATETYPE_STICK_NEGATIVE);
 
 				// Second pass for axis buttons.
 				detection_Apply_Sub(jd, ref jd.mAxisName_MovementX, ref jd.mAxisSignMult_MovementX, pcToApplyTo.mHighlight_StickL_H_GRS);
@@ -425,7 +425,7 @@ public class cWindow_GamepadRemap : cWindow
 		setActive(false);
 	}
 
-	public void detection_Apply_Sub(cJoypadDevice jd, cInputManagerButton b, cWindow_GamepadRemap_Sub grs, int updateTypeOverride=-1, int updateTypeOverride_IfNeg=-1)
+	public void detection_Apply_Sub(cJoypadDevice jd, cInputManagerButton b, cWindow_GamepadRemap_Sub grs, int updateTypeOverride=cInputManagerButton.UPDATETYPE_AXIS_POSITIVE, int updateTypeOverride_IfNeg=-1)
 	{
 		if (grs.mResolvedIsEmpty)
 		{
@@ -439,8 +439,8 @@ public class cWindow_GamepadRemap : cWindow
 		{
 			// When the input points the positive way, or no separate negative override is given,
 			// updateTypeOverride is used. Only a negative axis with an override switches to
-			// updateTypeOverride_IfNeg, so the D-pad calls pass (2, 3) and the stick calls pass
-			// (4, 5) or (5, 4).
+			// updateTypeOverride_IfNeg, so the D-pad calls pass the D-pad positive and negative
+			// types and the stick calls pass the stick types in either order.
 			b.setMapping_AsAxis(detection_Apply_ReplaceJoypadIndex(grs.mResolvedAxisName, jd), (grs.mResolvedAxis_IsPositive || updateTypeOverride_IfNeg < 0) ? updateTypeOverride : updateTypeOverride_IfNeg);
 		}
 	}
