@@ -1,10 +1,19 @@
 /// <summary>
 /// Save requests. setState starts a request; its result state is set on the next updateManual.
-/// 10 load the slot headers -> 13 done / 14 failed; 20 load the current save -> 21 / 32;
-/// 30 create the current save -> 31 / 32; 40 delete the current save -> 41.
 /// </summary>
 public class cASyncManager
 {
+    public const int STATE_LOADHEADERS = 10;
+    public const int STATE_LOADHEADERS_DONE = 13;
+    public const int STATE_LOADHEADERS_FAILED = 14;
+    public const int STATE_LOADCURRENT = 20;
+    public const int STATE_LOADCURRENT_DONE = 21;
+    public const int STATE_CREATECURRENT = 30;
+    public const int STATE_CREATECURRENT_DONE = 31;
+    public const int STATE_LOADORCREATE_FAILED = 32;
+    public const int STATE_DELETECURRENT = 40;
+    public const int STATE_DELETECURRENT_DONE = 41;
+
     public static int mState;
     private static bool mHasRequestPending;
 
@@ -26,10 +35,10 @@ public class cASyncManager
 
         switch (mState)
         {
-            case 10: mState = cGameSaveManager.request_LoadAllHeaders() ? 13 : 14; break;
-            case 20: mState = cGameSaveManager.request_LoadCurrent() ? 21 : 32; break;
-            case 30: mState = cGameSaveManager.request_CreateCurrent() ? 31 : 32; break;
-            case 40: cGameSaveManager.request_DeleteCurrent(); mState = 41; break;
+            case STATE_LOADHEADERS: mState = cGameSaveManager.request_LoadAllHeaders() ? STATE_LOADHEADERS_DONE : STATE_LOADHEADERS_FAILED; break;
+            case STATE_LOADCURRENT: mState = cGameSaveManager.request_LoadCurrent() ? STATE_LOADCURRENT_DONE : STATE_LOADORCREATE_FAILED; break;
+            case STATE_CREATECURRENT: mState = cGameSaveManager.request_CreateCurrent() ? STATE_CREATECURRENT_DONE : STATE_LOADORCREATE_FAILED; break;
+            case STATE_DELETECURRENT: cGameSaveManager.request_DeleteCurrent(); mState = STATE_DELETECURRENT_DONE; break;
         }
     }
 }

@@ -90,7 +90,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     backdrop_Create(transform.Find("backdrop"));
 
     // Create game save slots
-    mButton_GaveSaveSlot = new cGUIButton_GameSaveSlot[4];
+    mButton_GaveSaveSlot = new cGUIButton_GameSaveSlot[cGameSaveManager.GAMESAVE_TOTAL];
     Transform buttonTransform;
     // Slot buttons come from children named buttonSlot0 to buttonSlot3; a child with a CanvasGroup
     // on its first child is passed on as the sub-button.
@@ -335,7 +335,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
   public void currentGame_Load()
   {
     state_Set(STATE_CHOSENGAME_WAITINGFORLOAD);
-    cASyncManager.setState(STATE_ENTER_GAME);
+    cASyncManager.setState(cASyncManager.STATE_LOADCURRENT);
   }
   //---------------------------------------------------------------
   public void currentGame_CreateAsNew(bool overridePlayerCreationCheck_JustCreatedChar = false)
@@ -349,7 +349,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     else
     {
       state_Set(STATE_CHOSENGAME_WAITINGFORCREATENEW);
-      cASyncManager.setState(STATE_DELETE_GAME_WAITING);
+      cASyncManager.setState(cASyncManager.STATE_CREATECURRENT);
     }
   }
   //---------------------------------------------------------------
@@ -358,7 +358,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     // Both delete variants start the same async delete; the state chosen here decides whether
     // creation follows when it completes.
     state_Set(createNewImmediatelyAfter ? STATE_DELETE_GAME_WAITING_CREATENEWAFTER : STATE_DELETE_GAME_WAITING);
-    cASyncManager.setState(40);
+    cASyncManager.setState(cASyncManager.STATE_DELETECURRENT);
   }
   //---------------------------------------------------------------
   public override cGUIButton joypad_GetDefaultButtonFromJoypadComeIntoScope(bool isFromADifferentWindow = false, bool forceFromJoypadReEnterGame = false)
@@ -792,13 +792,13 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
   {
     sfx_PlayGenericBack();
 
-    // Deleting is only offered from the chosen-save screen; the action passed to the confirmation
-    // uses the value STATE_FADINGOUT_TO_ENTER_GAME as its action type.
+    // Deleting is only offered from the chosen-save screen; YES on the confirmation deletes the
+    // current game.
     if (mCurrentState == STATE_ENTER_GAME)
     {
       cWindow_Message.mSpecificClassInstance.reqNew_YES_NO(mLinkedPlayer,
                                                            cLanguage.GUI_MESSAGE_DELETEGAME,
-                                                           new cAction(STATE_FADINGOUT_TO_ENTER_GAME),
+                                                           new cAction((int)cAction.ACTION_TYPE.DELETE_CURRENT_GAME),
                                                            null,
                                                            cLanguage.GUI_MESSAGE_DELETEGAME_TITLE
                                                           );
@@ -972,7 +972,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
 
         // The async request is issued only on the first frame of this state, so it is made once
         // per press of start while later frames just poll for the result.
-        cASyncManager.setState(STATE_CHOOSE_GAME_SAVE);
+        cASyncManager.setState(cASyncManager.STATE_LOADHEADERS);
 
         if (mButton_ExitApplication != null && cUtil.isPC())
         {
@@ -982,11 +982,11 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
 
       // The async manager reports the header load result with its own state codes; one code moves
       // on to slot selection and the other falls back to the press-start screen.
-      if (cASyncManager.checkState(13))
+      if (cASyncManager.checkState(cASyncManager.STATE_LOADHEADERS_DONE))
       {
         state_Set(STATE_CHOOSE_GAME_SAVE);
       }
-      else if (cASyncManager.checkState(14))
+      else if (cASyncManager.checkState(cASyncManager.STATE_LOADHEADERS_FAILED))
       {
         // ERROR! Go back to PRESS START state
         cUtil.log("XBOX FAILUYRE");
@@ -1037,12 +1037,12 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     {
       // While waiting for a load, polling continues every frame until one of the two result codes
       // appears; any other async state keeps the menu in this state.
-      if (cASyncManager.checkState(STATE_FADINGOUT_TO_ENTER_GAME))
+      if (cASyncManager.checkState(cASyncManager.STATE_LOADCURRENT_DONE))
       {
         cWindow_Message.mSpecificClassInstance.setActive(false, true);
         state_Set(STATE_ENTER_GAME);
       }
-      else if (cASyncManager.checkState(32))
+      else if (cASyncManager.checkState(cASyncManager.STATE_LOADORCREATE_FAILED))
       {
         cWindow_Message.mSpecificClassInstance.setActive(false, true);
         state_Set(STATE_CHOOSE_GAME_SAVE);
@@ -1052,12 +1052,12 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     {
       // Creation success and failure are reported through async state codes; on failure the player
       // is returned to slot selection, not to character creation.
-      if (cASyncManager.checkState(STATE_DELETE_GAME_WAITING_CREATENEWAFTER))
+      if (cASyncManager.checkState(cASyncManager.STATE_CREATECURRENT_DONE))
       {
         cUtil.log("Create game save complete...SUCCESS");
         state_Set(STATE_ENTER_GAME);
       }
-      else if (cASyncManager.checkState(32))
+      else if (cASyncManager.checkState(cASyncManager.STATE_LOADORCREATE_FAILED))
       {
         cUtil.log("Create game save complete...ERROR");
         state_Set(STATE_CHOOSE_GAME_SAVE);
@@ -1129,19 +1129,19 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     }
     else if (mCurrentState == STATE_FADINGOUT_TO_ENTER_GAME)
     {
-      // The fade requests an action with the value STATE_ENTER_GAME when it finishes; this window
-      // only starts the music and screen fade here and does not itself leave the menu.
+      // The fade runs the enter-game action when it finishes; this window only starts the music
+      // and screen fade here and does not itself leave the menu.
       if (mState_IsFirstFrameSinceSet)
       {
         cAudioMusic.fade_RequestFadeToSilent(false, 1f);
-        cFadeManager.request_FadeToBlack(1f, new cAction(STATE_ENTER_GAME));
+        cFadeManager.request_FadeToBlack(1f, new cAction((int)cAction.ACTION_TYPE.ENTER_GAME));
       }
     }
     else if (mCurrentState == STATE_DELETE_GAME_WAITING)
     {
       // After a delete completes the slot button is resynced from the current save so it shows the
       // now-empty slot before the slot list is shown again.
-      if (cASyncManager.checkState(41))
+      if (cASyncManager.checkState(cASyncManager.STATE_DELETECURRENT_DONE))
       {
         // The slot will have changed, we should sync that data
         sync_GameSaveToGUIButton(mButton_GaveSaveSlot[cGameSaveManager.mCurrentGameSave.mIndexInContainer_],
@@ -1154,7 +1154,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     {
       // Same delete completion as above, but the flow then continues straight into character
       // creation for the same slot.
-      if (cASyncManager.checkState(41))
+      if (cASyncManager.checkState(cASyncManager.STATE_DELETECURRENT_DONE))
       {
         // The slot will have changed, we should sync that data
         sync_GameSaveToGUIButton(mButton_GaveSaveSlot[cGameSaveManager.mCurrentGameSave.mIndexInContainer_],
