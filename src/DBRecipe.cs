@@ -29,10 +29,10 @@ public static class DBRecipe
     }
 
     /// <summary>
-    /// Fills arrIn with the recipes of the skill plus the universal ones (every recipe when the
+    /// Fills arrOut with the recipes of the skill plus the universal ones (every recipe when the
     /// filter is null) and returns how many there are.
     /// </summary>
-    public static int calcTotalRecipesRelatedToSkill(cSkillData filterIn, ref cRecipeData[] arrIn)
+    public static int calcTotalRecipesRelatedToSkill(cSkillData filterIn, ref cRecipeData[] arrOut)
     {
         List<cRecipeData> found = new List<cRecipeData>();
         for (int i = 0; i < mTotal; i++)
@@ -42,8 +42,8 @@ public static class DBRecipe
                 found.Add(mData[i]);
             }
         }
-        arrIn = found.ToArray();
-        return arrIn.Length;
+        arrOut = found.ToArray();
+        return arrOut.Length;
     }
 
     public static bool powerGem_IsCompatibleWithItem(cItemData gemIn, cItem itemIn)

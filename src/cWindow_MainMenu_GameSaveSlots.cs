@@ -317,7 +317,7 @@ public class cWindow_MainMenu_GameSaveSlots : cWindow
     if (mReviewBeg_TimesLeftToShow >= 2) return;
 
     string s;
-    cWindow_Message.mSpecificClassInstance.reqNew_OK(cPlayer.getMainPlayer(), cLanguage.REVIEW_BEG(mReviewBeg_TimesLeftToShow, out s), s2: s);
+    cWindow_Message.mSpecificClassInstance.reqNew_OK(cPlayer.getMainPlayer(), cLanguage.REVIEW_BEG(mReviewBeg_TimesLeftToShow, out s), titleIn: s);
     // The config is saved so the lowered counter persists between sessions.
     cConfigManager.saveConfig();
   }

@@ -65,9 +65,9 @@ public class cWindow_Message : cWindow
         mButton_No.joypad_CreateExtension(0.8f, 0.6f).setL(mButton_Yes).setR(mButton_Yes);
     }
 
-    public void reqNew_OK(cPlayer p, string textIn, string s2 = "")
+    public void reqNew_OK(cPlayer p, string textIn, string titleIn = "")
     {
-        request(p, textIn, s2, false, null, null);
+        request(p, textIn, titleIn, false, null, null);
     }
 
     public void reqNew_OK_Error(cPlayer p, string textIn)
