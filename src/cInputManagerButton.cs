@@ -63,7 +63,7 @@ public class cInputManagerButton
 
     public static KeyCode getJoypadKeyCode(int joypadIndexIn, int buttonIn)
     {
-        return (KeyCode)(350 + JOYPAD_BUTTON_TOTAL * joypadIndexIn + buttonIn);
+        return (KeyCode)((int)KeyCode.Joystick1Button0 + JOYPAD_BUTTON_TOTAL * joypadIndexIn + buttonIn);
     }
 
     public static string getAxisName(int joypadIndexIn, int axisIn)

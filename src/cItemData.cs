@@ -3,11 +3,11 @@ using UnityEngine;
 
 /// <summary>
 /// Crafting data of an item that is used on other items (a power gem): the equip slot it fits,
-/// or -1 for any equipment.
+/// or EQUIPSLOT_NONE for any equipment.
 /// </summary>
 public class cItemData_CraftData
 {
-    public int mPowerGem_CompatibleEquipSlot = -1;
+    public int mPowerGem_CompatibleEquipSlot = cItemData.EQUIPSLOT_NONE;
 }
 
 /// <summary>

@@ -370,8 +370,8 @@ public class cWindow_Journal : cWindow
                 return cTextCol.gold("100%");
             }
 
-            // Integer counts are cast to float so the ratio is fractional: 7 of 20 gives 0.35.
-            return cUtil.floatToPercentInt((float)total_HasCompleted / (float)total_Total) + "%";
+            // The count is cast to float so the ratio is fractional: 7 of 20 gives 0.35.
+            return cUtil.floatToPercentInt((float)total_HasCompleted / total_Total) + "%";
         }
         else if (contextIn == CONTEXT_FISHING)
         {
@@ -386,7 +386,7 @@ public class cWindow_Journal : cWindow
                 return cTextCol.gold("100%");
             }
 
-            return cUtil.floatToPercentInt((float)total_HasCompleted / (float)total_Total) + "%";
+            return cUtil.floatToPercentInt((float)total_HasCompleted / total_Total) + "%";
         }
         else if (contextIn == CONTEXT_ITEMCOLLECTING)
         {
@@ -401,7 +401,7 @@ public class cWindow_Journal : cWindow
                 return cTextCol.gold("100%");
             }
 
-            return cUtil.floatToPercentInt((float)total_HasFound / (float)total_Total) + "%";
+            return cUtil.floatToPercentInt((float)total_HasFound / total_Total) + "%";
         }
         else if (contextIn == CONTEXT_ACHIEVEMENTS)
         {
@@ -416,7 +416,7 @@ public class cWindow_Journal : cWindow
                 return cTextCol.gold("100%");
             }
 
-            return cUtil.floatToPercentInt((float)total_HasFound / (float)total_Total) + "%";
+            return cUtil.floatToPercentInt((float)total_HasFound / total_Total) + "%";
         }
 
 
