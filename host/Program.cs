@@ -99,20 +99,20 @@ public static class cHost
             Input.mousePosition = g.transform.position;
             if (w[0] == "click") Input.setMouseButtonDown(0);
         }
-        else if (w[0] == "pad" && w.Length >= 3 && int.TryParse(w[1], out n) && n >= 1 && n <= 4)
+        else if (w[0] == "pad" && w.Length >= 3 && int.TryParse(w[1], out n) && n >= 1 && n <= cInputManagerButton.JOYPAD_TOTAL)
         {
             if (w.Length == 3 && (w[2] == "on" || w[2] == "off"))
             {
                 Input.setJoystickName(n - 1, (w[2] == "on") ? "Joypad " + n : "");
             }
-            else if (w.Length == 4 && w[2] == "button" && int.TryParse(w[3], out b) && b >= 0 && b < 20)
+            else if (w.Length == 4 && w[2] == "button" && int.TryParse(w[3], out b) && b >= 0 && b < cInputManagerButton.JOYPAD_BUTTON_TOTAL)
             {
-                Input.setKeyDown((KeyCode)(350 + 20 * (n - 1) + b));
+                Input.setKeyDown(cInputManagerButton.getJoypadKeyCode(n - 1, b));
             }
             else if (w.Length == 5 && w[2] == "axis" && int.TryParse(w[3], out b) && b >= 0
                 && float.TryParse(w[4], NumberStyles.Float, CultureInfo.InvariantCulture, out v))
             {
-                Input.setAxis("JoypadCore_" + n + "_Axis_" + b, v);
+                Input.setAxis(cInputManagerButton.getAxisName(n - 1, b), v);
             }
             else { Console.WriteLine("unknown: " + line); return true; }
         }

@@ -103,7 +103,7 @@ public static class cHostScenes
     {
         cWindow_MainMenu_GameSaveSlots w = window<cWindow_MainMenu_GameSaveSlots>("mainMenu", 1920, 1080, 0, -540);
         Transform t = w.transform;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < cGameSaveManager.GAMESAVE_TOTAL; i++)
         {
             Transform slot = child(t, "buttonSlot" + i, -500, -250 - 110 * i, 300, 90);
             image(slot, "sub", "slotFocus", 0, 0, 320, 100).gameObject.AddComponent<CanvasGroup>();
@@ -206,7 +206,7 @@ public static class cHostScenes
         Transform t = window<cWindow_Equipment>("equipment", 240, 400, -100, 0).transform;
         text(t, "title", "Equipment", -100, 170);
         Transform slots = child(t, "slots", -100, 0, 64, 300);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < cItemData.EQUIPSLOT_TOTAL; i++)
         {
             invSlot(slots, "slot" + i, 0, 105 - 70 * i);
         }

@@ -24,8 +24,7 @@ public class JournalTests
 
     static string show(string outputIn, int indexIn)
     {
-        string[] parts = outputIn.Split("--- show ---");
-        return parts[indexIn + 1];
+        return outputIn.Split("--- show ---")[indexIn + 1];
     }
 
     [Fact]

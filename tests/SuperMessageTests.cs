@@ -28,7 +28,7 @@ public class SuperMessageTests
         GameObject g = new GameObject("superMessage");
         cWindow_SuperMessage w = g.AddComponent<cWindow_SuperMessage>();
         w.mTextMain = new GameObject("text").AddComponent<TextMeshProUGUI>();
-        Time.deltaTime = 1f / 30f;
+        Time.deltaTime = cHost.FRAME_TIME;
         try
         {
             Application.platform = RuntimePlatform.LinuxPlayer;
